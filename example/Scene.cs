@@ -145,9 +145,7 @@ public static class Scene
         blade.tag = "Bucket";
         blade.AddComponent<BoxCollider>();
         BladeParticlesFXDescriptor bladeFx = blade.AddComponent<BladeParticlesFXDescriptor>();
-        bladeFx.stones = Particles("BladeStones", blade);
-        bladeFx.stonesSmoke = Particles("BladeSmoke", blade);
-        bladeFx.ambiental = Particles("BladeAmbient", blade);
+        (bladeFx.stones, bladeFx.stonesSmoke, bladeFx.ambiental) = ParticleSystems(blade);
         bladeFx.groundLevelReference = groundLevel;
         bladeFx.leftCornerTransform = Create("LeftCorner", blade, new Vector3(-2f, 0f, 0f)).transform;
         bladeFx.rightCornerTransform = Create("RightCorner", blade, new Vector3(2f, 0f, 0f)).transform;
@@ -160,9 +158,7 @@ public static class Scene
         ripper.tag = "Ripper";
         ripper.AddComponent<BoxCollider>();
         RipperParticlesFXDescriptor ripperFx = ripper.AddComponent<RipperParticlesFXDescriptor>();
-        ripperFx.stones = Particles("RipperStones", ripper);
-        ripperFx.stonesSmoke = Particles("RipperSmoke", ripper);
-        ripperFx.ambiental = Particles("RipperAmbient", ripper);
+        (ripperFx.stones, ripperFx.stonesSmoke, ripperFx.ambiental) = ParticleSystems(ripper);
         ripperFx.referenceObject = groundLevel;
         Set(ripperFx, ("minRelativeHeight", -0.6f), ("maxRelativeHeight", 0f), ("minShapePositionY", 0f), ("maxShapePositionY", 1f));
         Set(dozer.AddComponent<RipperParticlesFXComponent>(), ("collisionWithTerrain", terrainContact), ("sensorControllerComponent", sensor), ("descriptor", ripperFx));
@@ -214,6 +210,10 @@ public static class Scene
         box.center = center;
         box.size = size;
     }
+
+    /// <summary>A tool's stones, smoke and ambient particle systems.</summary>
+    private static (ParticleSystem, ParticleSystem, ParticleSystem) ParticleSystems(GameObject tool) =>
+        (Particles($"{tool.name}Stones", tool), Particles($"{tool.name}Smoke", tool), Particles($"{tool.name}Ambient", tool));
 
     /// <summary>A particle system whose shape is authored at z 1.5 and 4 m wide.</summary>
     private static ParticleSystem Particles(string name, GameObject parent)
