@@ -32,8 +32,9 @@ public static class Scene
     }
 
     /// <summary>Job 2: the main vehicle with a retarder (1000 and 1500 N m), six wheels and a cargo
-    /// of the given payload, injected; the vehicles are then said to be ready.</summary>
-    public static GameObject Truck(bool instructorMode, float payload)
+    /// of the given payload in its dynamics or beside them, injected; the vehicles are then said to
+    /// be ready.</summary>
+    public static GameObject Truck(bool instructorMode, float payload, bool cargoInDynamics = true)
     {
         VehicleService vehicles = new VehicleService();
         DiContainer container = new DiContainer();
@@ -45,7 +46,7 @@ public static class Scene
         dynamics.AddComponent<VehicleBase>().tireFrictionMultiplier = new[] { 1f, 1f, 1f, 1f, 1f, 1f };
         ComponentBasedVehicle vehicle = dynamics.AddComponent<ComponentBasedVehicle>();
         Set(dynamics.AddComponent<Retarder>(), ("maxTorque", 1000f), ("peakTorque", 1500f));
-        GameObject cargo = Create("Cargo", dynamics);
+        GameObject cargo = Create("Cargo", cargoInDynamics ? dynamics : truck);
         Set(cargo.AddComponent<CargoManager>(), ("payload", payload));
         cargo.AddComponent<CargoAndRetarder>();
         UserVehicle user = Set(truck.AddComponent<UserVehicle>(), ("dynamics", vehicle), ("model3D", Create("Model", truck)));
@@ -128,8 +129,9 @@ public static class Scene
     }
 
     /// <summary>Jobs 10 and 11: a dozer whose blade (tagged Bucket) sits at ground level 3 m ahead
-    /// and whose ripper (tagged Ripper) is 0.3 m deep behind, beside a terrain; started in P.</summary>
-    public static (GameObject dozer, GameObject terrain, GameObject blade, GameObject ripper) Dozer()
+    /// and whose ripper (tagged Ripper) is 0.3 m deep behind, beside a terrain; started in P. Without
+    /// stones, the tools' stones systems are left unassigned.</summary>
+    public static (GameObject dozer, GameObject terrain, GameObject blade, GameObject ripper) Dozer(bool stones = true)
     {
         GameObject dozer = Create("Dozer");
         dozer.AddComponent<Rigidbody>();
@@ -145,7 +147,7 @@ public static class Scene
         blade.tag = "Bucket";
         blade.AddComponent<BoxCollider>();
         BladeParticlesFXDescriptor bladeFx = blade.AddComponent<BladeParticlesFXDescriptor>();
-        (bladeFx.stones, bladeFx.stonesSmoke, bladeFx.ambiental) = ParticleSystems(blade);
+        (bladeFx.stones, bladeFx.stonesSmoke, bladeFx.ambiental) = ParticleSystems(blade, stones);
         bladeFx.groundLevelReference = groundLevel;
         bladeFx.leftCornerTransform = Create("LeftCorner", blade, new Vector3(-2f, 0f, 0f)).transform;
         bladeFx.rightCornerTransform = Create("RightCorner", blade, new Vector3(2f, 0f, 0f)).transform;
@@ -158,7 +160,7 @@ public static class Scene
         ripper.tag = "Ripper";
         ripper.AddComponent<BoxCollider>();
         RipperParticlesFXDescriptor ripperFx = ripper.AddComponent<RipperParticlesFXDescriptor>();
-        (ripperFx.stones, ripperFx.stonesSmoke, ripperFx.ambiental) = ParticleSystems(ripper);
+        (ripperFx.stones, ripperFx.stonesSmoke, ripperFx.ambiental) = ParticleSystems(ripper, stones);
         ripperFx.referenceObject = groundLevel;
         Set(ripperFx, ("minRelativeHeight", -0.6f), ("maxRelativeHeight", 0f), ("minShapePositionY", 0f), ("maxShapePositionY", 1f));
         Set(dozer.AddComponent<RipperParticlesFXComponent>(), ("collisionWithTerrain", terrainContact), ("sensorControllerComponent", sensor), ("descriptor", ripperFx));
@@ -212,8 +214,8 @@ public static class Scene
     }
 
     /// <summary>A tool's stones, smoke and ambient particle systems.</summary>
-    private static (ParticleSystem, ParticleSystem, ParticleSystem) ParticleSystems(GameObject tool) =>
-        (Particles($"{tool.name}Stones", tool), Particles($"{tool.name}Smoke", tool), Particles($"{tool.name}Ambient", tool));
+    private static (ParticleSystem, ParticleSystem, ParticleSystem) ParticleSystems(GameObject tool, bool stones) =>
+        (stones ? Particles($"{tool.name}Stones", tool) : null, Particles($"{tool.name}Smoke", tool), Particles($"{tool.name}Ambient", tool));
 
     /// <summary>A particle system whose shape is authored at z 1.5 and 4 m wide.</summary>
     private static ParticleSystem Particles(string name, GameObject parent)

@@ -47,12 +47,13 @@ public class CargoAndRetarder : MonoBehaviour
         if (cargo.Payload == 0f) return;
 
         retarder = vs.MainVehicle.Dynamics.GetInteriorComponent<IRetarder>();
-        // Find cargo.
+        // Find cargo, keeping the CargoManager above when no vehicle holds one.
         foreach (IUserVehicle vehicle in vs)
         {
-            cargo = vehicle.Dynamics.GetInteriorComponent<ICargo>();
-            if (cargo != null)
+            ICargo vehicleCargo = vehicle.Dynamics.GetInteriorComponent<ICargo>();
+            if (vehicleCargo != null)
             {
+                cargo = vehicleCargo;
                 break;
             }
         }

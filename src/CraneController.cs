@@ -35,8 +35,9 @@ public class CraneController : BaseVehicleComponent, ICraneController
     public ConfigurableJoint hook_joint;
 
     [Header("Crane Lift")]
-    [SerializeField] private float maxElbowRotation = 340;
-    [SerializeField] private float minElbowRotation = 270f;
+    // 340 and 270 degrees, in the -180..180 range that UpdateCraneLift compares in.
+    [SerializeField] private float maxElbowRotation = -20f;
+    [SerializeField] private float minElbowRotation = -90f;
     [SerializeField] private float elbowRotationAcceleration = 5f;
 
     [Header("Beams")]

@@ -54,15 +54,16 @@ public class ForkPalletController : MonoBehaviour
         Debug.Log($"Colision {collision.gameObject.name}");
         Vector3 collisionNormal = Vector3.zero;
 
-        // This is overwritten on every collision, so touching anything that is not a pallet sets
-        // it to null.
-        currentPalletController = collision.collider.GetComponent<PalletController>();
+        // Only a pallet replaces the tracked one, so touching something else keeps it tracked.
+        PalletController palletController = collision.collider.GetComponent<PalletController>();
 
-        if (currentPalletController != null)
+        if (palletController != null)
         {
+            currentPalletController = palletController;
             OnPalletIn?.Invoke(currentPalletController.gameObject);
-            // A pallet that is entered again subscribes again, so the handlers can run more than
-            // once per event.
+            // A pallet entered again is unsubscribed first, so each handler runs once per event.
+            currentPalletController.OnPalletHitOnGroundOrFurniture -= HandleOnPalletHitOnGroundOrFurniture;
+            currentPalletController.OnPalletNoHitOnGroundOrFurniture -= HandleOnPalletNoHitOnGroundOrFurniture;
             currentPalletController.OnPalletHitOnGroundOrFurniture += HandleOnPalletHitOnGroundOrFurniture;
             currentPalletController.OnPalletNoHitOnGroundOrFurniture += HandleOnPalletNoHitOnGroundOrFurniture;
         }

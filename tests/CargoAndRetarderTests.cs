@@ -6,10 +6,12 @@ using Xunit;
 
 public class CargoAndRetarderTests
 {
-    [Fact]
-    public void RetarderAndGripFollowTheFillLevelScaledFromTheBaseTorques()
+    [Theory]
+    [InlineData(true)]
+    [InlineData(false)]
+    public void RetarderAndGripFollowTheFillLevelScaledFromTheBaseTorques(bool cargoInDynamics)
     {
-        GameObject truck = Scene.Truck(false, 20000f);
+        GameObject truck = Scene.Truck(false, 20000f, cargoInDynamics);
         CargoManager cargo = truck.GetComponentInChildren<CargoManager>();
 
         AssertRetarderAndGrip(truck, 800f, 1200f, 1f);

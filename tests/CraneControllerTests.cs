@@ -19,6 +19,17 @@ public class CraneControllerTests
     }
 
     [Fact]
+    public void DefaultLiftLimitsLetTheElbowDownThenStopItAtEach()
+    {
+        CraneController defaults = new GameObject("Defaults").AddComponent<CraneController>();
+        Scene.Set(Controller, ("maxElbowRotation", Scene.Get<float>(defaults, "maxElbowRotation")), ("minElbowRotation", Scene.Get<float>(defaults, "minElbowRotation")));
+        Repeat(20, () => Controller.UpdateCraneLift(-1f));
+        Assert.Equal(360f - 94.9f, Descriptor.Elbow.localEulerAngles.x, 3);
+        Repeat(20, () => Controller.UpdateCraneLift(1f));
+        Assert.Equal(360f - 19.9f, Descriptor.Elbow.localEulerAngles.x, 3);
+    }
+
+    [Fact]
     public void BeamsExtendOneAtATimeAndRetractInReverseWithTheCableLength()
     {
         Repeat(5, () => Beams(1f));

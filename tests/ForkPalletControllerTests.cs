@@ -16,6 +16,21 @@ public class ForkPalletControllerTests
     }
 
     [Fact]
+    public void ReenteredPalletStaysTrackedPastOtherContactsAndReportsDamageOnce()
+    {
+        var (forks, pallet, floor, _, crate, events) = Scene.Forklift();
+        Scene.Collide("OnCollisionEnter", forks, pallet);
+        Scene.Collide("OnCollisionExit", forks, pallet);
+        Scene.Collide("OnCollisionEnter", forks, pallet);
+        Scene.Collide("OnCollisionEnter", forks, crate);
+        Scene.Collide("OnCollisionEnter", pallet, floor);
+        Scene.Collide("OnCollisionExit", forks, pallet);
+        Scene.Collide("OnCollisionExit", pallet, floor);
+
+        Assert.Equal(new[] { "OnPalletIn(Pallet)", "OnPalletOut", "OnPalletIn(Pallet)", "OnDamagedLoad", "OnPalletOut" }, events);
+    }
+
+    [Fact]
     public void ObstacleUnderTaggedParentDamagesAndStopsWhileUntaggedOneRaisesNothing()
     {
         var (forks, _, _, shelfBoard, crate, events) = Scene.Forklift();

@@ -4,7 +4,7 @@ using Xunit;
 
 public class ParticlesFXTests
 {
-    private readonly (GameObject dozer, GameObject terrain, GameObject blade, GameObject ripper) scene = Scene.Dozer();
+    private (GameObject dozer, GameObject terrain, GameObject blade, GameObject ripper) scene = Scene.Dozer();
 
     [Fact]
     public void BladeParticlesPlayInDWhenMovingOnTheTerrainAndTheTiltedBladeNarrowsAndShiftsTheEmitter()
@@ -42,6 +42,17 @@ public class ParticlesFXTests
         scene.ripper.transform.localPosition = new Vector3(0f, -0.45f, -3f);
         Scene.Frame(scene.dozer, 0.02f);
         Assert.Equal(0.25f, fx.stones.shape.position.y, 3);
+    }
+
+    [Fact]
+    public void WithoutStonesSystemsSmokeAndAmbientStillPlay()
+    {
+        scene = Scene.Dozer(stones: false);
+        Scene.Collide("OnCollisionEnter", scene.ripper, scene.terrain);
+        DriveInD(scene.blade);
+        BladeParticlesFXDescriptor blade = scene.blade.GetComponent<BladeParticlesFXDescriptor>();
+        RipperParticlesFXDescriptor ripper = scene.ripper.GetComponent<RipperParticlesFXDescriptor>();
+        AssertEmitting(true, blade.stonesSmoke, blade.ambiental, ripper.stonesSmoke, ripper.ambiental);
     }
 
     private void DriveInD(GameObject tool)

@@ -29,12 +29,16 @@ namespace VehicleDynamics.ComponentBasedModel
         /// </summary>
         public override void Init()
         {
-            stonesShape = descriptor.stones.shape;
-            stonesShapePosition = stonesShape.position;
-            maxScaleX = stonesShape.scale.x;
-            descriptorTransform = descriptor.transform;
-            forwardPositionZ = stonesShape.position.z;
-            forwardScaleY = stonesShape.scale.y;
+            // A descriptor without a stones system has no emitter shape to cache or adjust.
+            if (descriptor.stones)
+            {
+                stonesShape = descriptor.stones.shape;
+                stonesShapePosition = stonesShape.position;
+                maxScaleX = stonesShape.scale.x;
+                descriptorTransform = descriptor.transform;
+                forwardPositionZ = stonesShape.position.z;
+                forwardScaleY = stonesShape.scale.y;
+            }
             init = true;
         }
 
@@ -69,7 +73,10 @@ namespace VehicleDynamics.ComponentBasedModel
 
         private void PlayParticles()
         {
-            AdjustStonesParticlesShape();
+            if (descriptor.stones)
+            {
+                AdjustStonesParticlesShape();
+            }
 
             // Each system is checked before use, so a descriptor with a system left unassigned
             // still works, and Play is only called when not already emitting, which avoids

@@ -33,10 +33,14 @@ namespace VehicleDynamics.ComponentBasedModel
         /// </summary>
         public override void Init()
         {
-            stonesShape = descriptor.stones.shape;
-            stonesShapePosition = stonesShape.position;
-            descriptorTransform = descriptor.transform;
-            forwardPositionZ = stonesShapePosition.z;
+            // A descriptor without a stones system has no emitter shape to cache or adjust.
+            if (descriptor.stones)
+            {
+                stonesShape = descriptor.stones.shape;
+                stonesShapePosition = stonesShape.position;
+                descriptorTransform = descriptor.transform;
+                forwardPositionZ = stonesShapePosition.z;
+            }
             init = true;
         }
 
@@ -65,7 +69,10 @@ namespace VehicleDynamics.ComponentBasedModel
 
         private void PlayParticles()
         {
-            AdjustStonesParticlesShape();
+            if (descriptor.stones)
+            {
+                AdjustStonesParticlesShape();
+            }
 
             // Null checks allow any particle system to be left unassigned, and the isEmitting
             // check prevents a restart every frame.
