@@ -121,9 +121,8 @@ namespace VehicleDynamics.ComponentBasedModel
             float mappedShapeY = Mathf.InverseLerp(descriptor.minRelativeHeight, descriptor.maxRelativeHeight, relativeHeight);
             mappedShapeY = Mathf.Lerp(descriptor.minShapeY, descriptor.maxShapeY, mappedShapeY);
 
-            // True when the corner is below the ground reference, despite the name.
-            bool leftHigherThanGround = descriptor.leftCornerTransform.position.y < descriptor.groundLevelReference.position.y;
-            bool rightHigherThanGround = descriptor.rightCornerTransform.position.y < descriptor.groundLevelReference.position.y;
+            bool leftLowerThanGround = descriptor.leftCornerTransform.position.y < descriptor.groundLevelReference.position.y;
+            bool rightLowerThanGround = descriptor.rightCornerTransform.position.y < descriptor.groundLevelReference.position.y;
             float rightComponentY = descriptorTransform.right.y;
             float absRightComponentY = Mathf.Abs(rightComponentY);
 
@@ -131,7 +130,7 @@ namespace VehicleDynamics.ComponentBasedModel
             float mappedPositionX = 0;
             // When both corners are dug in, or the blade is nearly level, the emitter keeps full
             // width at its authored x.
-            if (leftHigherThanGround && rightHigherThanGround || absRightComponentY < descriptor.minTilt)
+            if (leftLowerThanGround && rightLowerThanGround || absRightComponentY < descriptor.minTilt)
             {
                 mappedScaleX = maxScaleX;
                 mappedPositionX = stonesShapePosition.x;
