@@ -46,7 +46,6 @@ public class CargoAndRetarder : MonoBehaviour
         // load changes.
         if (cargo.Payload == 0f) return;
 
-        retarder = vs.MainVehicle.Dynamics.GetInteriorComponent<IRetarder>();
         // Find cargo, keeping the CargoManager above when no vehicle holds one.
         foreach (IUserVehicle vehicle in vs)
         {
